@@ -23,32 +23,32 @@ namespace JYProtocol
         public static byte[] u32tostr(uint data)
         {
             byte[] ret = new byte[8];
-            ret[0] = ASIItab[(uint)((data >> 28) & 0x0f)];
-            ret[1] = ASIItab[(uint)((data >> 24) & 0x0f)];
-            ret[2] = ASIItab[(uint)((data >> 20) & 0x0f)];
-            ret[3] = ASIItab[(uint)((data >> 16) & 0x0f)];
-            ret[4] = ASIItab[(uint)((data >> 12) & 0x0f)];
-            ret[5] = ASIItab[(uint)((data >> 8) & 0x0f)];
-            ret[6] = ASIItab[(uint)((data >> 4) & 0x0f)];
-            ret[7] = ASIItab[(uint)((data >> 0) & 0x0f)];
+            ret[0] = ASIItab[(data >> 28) & 0x0f];
+            ret[1] = ASIItab[(data >> 24) & 0x0f];
+            ret[2] = ASIItab[(data >> 20) & 0x0f];
+            ret[3] = ASIItab[(data >> 16) & 0x0f];
+            ret[4] = ASIItab[(data >> 12) & 0x0f];
+            ret[5] = ASIItab[(data >> 8) & 0x0f];
+            ret[6] = ASIItab[(data >> 4) & 0x0f];
+            ret[7] = ASIItab[(data >> 0) & 0x0f];
             return ret;
         }
 
         public static byte[] u16tostr(ushort data)
         {
             byte[] ret = new byte[4];
-            ret[0] = ASIItab[(ushort)((data >> 12) & 0x0f)];
-            ret[1] = ASIItab[(ushort)((data >> 8) & 0x0f)];
-            ret[2] = ASIItab[(ushort)((data >> 4) & 0x0f)];
-            ret[3] = ASIItab[(ushort)((data >> 0) & 0x0f)];
+            ret[0] = ASIItab[(data >> 12) & 0x0f];
+            ret[1] = ASIItab[(data >> 8) & 0x0f];
+            ret[2] = ASIItab[(data >> 4) & 0x0f];
+            ret[3] = ASIItab[(data >> 0) & 0x0f];
             return ret;
         }
 
         public static byte[] u8tostr(byte data)
         {
             byte[] ret = new byte[2];
-            ret[0] = ASIItab[(byte)((data >> 4) & 0x0f)];
-            ret[1] = ASIItab[(byte)((data >> 0) & 0x0f)];
+            ret[0] = ASIItab[(data >> 4) & 0x0f];
+            ret[1] = ASIItab[(data >> 0) & 0x0f];
             return ret;
         }
 
